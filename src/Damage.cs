@@ -1,0 +1,13 @@
+using UnityEngine;
+	
+public class Damage : MonoBehaviour
+{
+	/// <summary>
+	/// Runs every physics step for any collider inside. Each step takes 2 health.
+	/// </summary>
+	public void OnTriggerStay(Collider Col) 
+	{
+		GUIManager GUI = (GUIManager)GameObject.Find("AdvancedPlayer").GetComponent(typeof(GUIManager));
+		GUI.AdjustCurrentHealth(-2);
+	}
+}
