@@ -48,6 +48,7 @@ public static class Example
 		Add<Terrain>("Terrain", -50, -10).gameObject.AddComponent<TerrainCollider>();
 		var crate = Add<Rigidbody>("Crate", -40, 0).gameObject;
 		crate.AddComponent<Collider>();
+		crate.AddComponent<Renderer>();
 		crate.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "crate" };
 		crate.AddComponent<BulletExampleDynamicObjectJS>().decalsPrefab = decals.gameObject;
 		var pickup = camera.AddComponent<CrowbarPickup>();

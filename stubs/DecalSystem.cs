@@ -8,7 +8,7 @@ namespace Edelweiss.DecalSystem
 	public class DS_Decals : MonoBehaviour
 	{
 		public Rect[] uvRectangles;
-		public List<DecalProjector> projectors = new List<DecalProjector>();
+		public List<DecalProjector> projectors = new();
 		public Transform CachedTransform => transform;
 		public void UpdateDecalsMeshes(DecalsMesh decalsMesh)
 		{
@@ -24,12 +24,12 @@ namespace Edelweiss.DecalSystem
 		public Quaternion rotation = rotation;
 		public float cullingAngle = cullingAngle, meshOffset = meshOffset;
 		public int uv1RectangleIndex = uv1RectangleIndex, uv2RectangleIndex = uv2RectangleIndex;
-		public List<object> geometry = new List<object>();
+		public List<object> geometry = new();
 	}
 
 	public class DecalsMesh
 	{
-		public List<DecalProjector> projectors = new List<DecalProjector>();
+		public List<DecalProjector> projectors = new();
 		public DecalsMesh(DS_Decals decals) { }
 		public void AddProjector(DecalProjector projector) => projectors.Add(projector);
 		public void RemoveProjector(DecalProjector projector) => projectors.Remove(projector);
