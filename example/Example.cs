@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class Example
 {
-	public static GameObject player, camera;
+	static GameObject player, camera;
 
 	// Objects off the player's path stand at y 50.
 	static GameObject Make(string name, float x = 0, float y = 50, float z = 0)
@@ -138,7 +138,7 @@ public static class Example
 			case 5: camera.transform.rotation = Quaternion.Euler(0, -90, 0); Run(1); Press("e"); break;
 			case 6: Walk(60); Hold("e"); Run(30); break;
 			case 7: Walk(70, 70, 70, 70, 70, 0); break;
-			case 8: Walk(80); Run(120); Walk(0); player.SetActive(true); break;
+			case 8: Walk(80); Run(120); Walk(0); player.SetActive(true); break; // back for the rest of the walk
 			case 9: Walk(90, 0, 90); Run(20); break;
 			case 10: Walk(100); break;
 			case 11: Walk(110); Hold("e"); break;
