@@ -43,12 +43,10 @@ public static class Example
 		camera = Add<Camera>("Main Camera", -50, 0).gameObject;
 		camera.tag = "MainCamera";
 		camera.AddComponent<BulletExampleDynamicJS>().decalsPrefab = decals.gameObject;
-		var wall = Add<Renderer>("Wall", -50, 0, 10).gameObject;
-		wall.AddComponent<MeshCollider>().sharedMesh = new Mesh { name = "wall" };
+		Add<MeshCollider>("Wall", -50, 0, 10).sharedMesh = new Mesh { name = "wall" };
 		Add<Terrain>("Terrain", -50, -10).gameObject.AddComponent<TerrainCollider>();
 		var crate = Add<Rigidbody>("Crate", -40, 0).gameObject;
 		crate.AddComponent<Collider>();
-		crate.AddComponent<Renderer>();
 		crate.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "crate" };
 		crate.AddComponent<BulletExampleDynamicObjectJS>().decalsPrefab = decals.gameObject;
 		var pickup = camera.AddComponent<CrowbarPickup>();
@@ -114,7 +112,7 @@ public static class Example
 		Debug.Log("GUI: " + string.Join(" | ", GUI.shown));
 	}
 	static void Press(string key) { Input.pressed.Add(key); Run(1); }
-	static void Hold(string key) { Input.held.Add(key); Run(1); Input.held.Remove(key); }
+	static void Hold(string key) { Input.held.Add(key); Run(2); Input.held.Remove(key); }
 	public static void Shoot(float pitch, float yaw) { camera.transform.rotation = Quaternion.Euler(pitch, yaw, 0); Press("Fire1"); }
 	// Moves the player to x for a frame, for each x in turn.
 	public static void Walk(params float[] xs)

@@ -125,8 +125,8 @@ public class BulletExampleDynamicJS : MonoBehaviour
 									m_DecalProjectors.Add(decalProjector);
 									m_DecalsMesh.AddProjector(decalProjector);
 									
-									var worldToLocal = hit.collider.renderer.transform.worldToLocalMatrix;
-									var localToWorld = hit.collider.renderer.transform.localToWorldMatrix;
+									var worldToLocal = hit.collider.transform.worldToLocalMatrix;
+									var localToWorld = hit.collider.transform.localToWorldMatrix;
 									m_DecalsMesh.Add(mesh, worldToLocal, localToWorld);
 									
 									m_DecalsMeshCutter.CutDecalsPlanes(m_DecalsMesh);

@@ -49,6 +49,8 @@ public class CrowbarPickup : MonoBehaviour
 					guiShow = false;
 				}
 			}
+			else
+				guiShow = false;
         }
         else
         {

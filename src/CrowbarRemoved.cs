@@ -22,7 +22,7 @@ public class CrowbarRemoved : MonoBehaviour
 	/// </summary>
 	public IEnumerator OnTriggerStay(Collider other) 
 	{
-		if (other.gameObject.tag == "Player" && Input.GetButton("e"))
+		if (Woods.activeSelf && other.gameObject.tag == "Player" && Input.GetButton("e"))
 		{
 			Woods.SetActive(false);
 			sound.Play();

@@ -28,11 +28,12 @@ public class ExplosionCutscene : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Any collider starts the cutscene, and each new entry starts another copy.
+	/// Any collider starts the cutscene, once.
 	/// </summary>
 	public void OnTriggerEnter() 
 	{
-		StartCoroutine(Cutscene ());
+		if (!Explosion.activeSelf)
+			StartCoroutine(Cutscene ());
 	}
 	
 	public IEnumerator Cutscene() 

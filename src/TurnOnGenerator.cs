@@ -17,7 +17,7 @@ void Start ()
 }
 
 IEnumerator OnTriggerStay(Collider other){
-		if(Input.GetButton("e") && other.gameObject.tag=="Player"){
+		if(!LightsFactory.activeSelf && Input.GetButton("e") && other.gameObject.tag=="Player"){
 		GeneratorSound.Play();
 		Knocking.Stop();
 		Screaming.Play();

@@ -37,10 +37,10 @@ private bool hasPlayed;
 		Valve.animation.Play("rotatevalve");	
 		Squeak.Play();
 		Water1.animation.Play("drain");
+		hasPlayed = true;
 		yield return new WaitForSeconds(2.5f);
 		WaterFall.SetActive(false);
 		WaterFallSound.Stop();
-		hasPlayed = true;
 		Destroy(gameObject);
 		}
 	}      

@@ -127,7 +127,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Light light => GetComponent<Light>();
-		public Renderer renderer => GetComponent<Renderer>();
 	}
 
 	public class Transform : Component
@@ -179,7 +178,6 @@ namespace UnityEngine
 	public class Mesh : Object { }
 	public class Terrain : Component { }
 	public class Rigidbody : Component { }
-	public class Renderer : Component { }
 	public class Light : Behaviour { public float intensity; }
 	public class AudioClip : Object { }
 	public class WaitForSeconds(float seconds) { public float seconds = seconds; }

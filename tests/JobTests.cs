@@ -40,9 +40,12 @@ public class JobTests
 	[Fact]
 	public void Job5_PickingUpTheCrowbar()
 	{
+		Example.Shoot(0, -90);
+		Example.Shoot(0, 0);
+		Assert.EndsWith("100/100", Debug.lines.Last());
 		Example.Play(5);
 		Saw("Press E to pick up crowbar", "Woods trigger Collider on", "Find something Collider off",
-			"Crowbar destroyed", "[0.2] GUI: Insanity: 0 | Health: 100/100");
+			"Crowbar destroyed", "[0.4] GUI: Insanity: 0 | Health: 100/100");
 	}
 
 	[Fact]
@@ -51,6 +54,7 @@ public class JobTests
 		Example.Play(5);
 		Example.Play(6);
 		Saw("Press E to remove the woods", "Woods hidden", "Woods trigger plays", "[3.3] Woods trigger destroyed");
+		Assert.Equal(1, Count("plays"));
 	}
 
 	[Fact]
@@ -123,6 +127,7 @@ public class JobTests
 		Example.Play(15);
 		Saw("Press E to turn on the power", "Generator sound plays", "Knocking stops", "Screaming plays",
 			"Factory lights shown", "[3.2] Door Collider on", "[3.2] Generator destroyed");
+		Assert.Equal(3, Count("plays"));
 	}
 
 	[Fact]
@@ -132,6 +137,7 @@ public class JobTests
 		Saw("Press E to rotate the valve", "Lab jumpscare Collider on", "Lab block Collider off",
 			"Lab block trigger Collider off", "Lab creature shown", "Valve plays rotatevalve", "Squeak plays", "Water plays drain",
 			"[2.6] Waterfall hidden", "[2.6] Waterfall sound stops", "[2.6] Valve trigger destroyed");
+		Assert.Equal(3, Count("plays"));
 	}
 
 	[Fact]
