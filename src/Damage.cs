@@ -7,7 +7,7 @@ public class Damage : MonoBehaviour
 	/// </summary>
 	public void OnTriggerStay(Collider Col) 
 	{
-		GUIManager GUI = (GUIManager)GameObject.Find("AdvancedPlayer").GetComponent(typeof(GUIManager));
+		GUIManager GUI = GameObject.Find("AdvancedPlayer").GetComponent<GUIManager>();
 		GUI.AdjustCurrentHealth(-2);
 	}
 }

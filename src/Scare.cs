@@ -8,7 +8,7 @@ public class Scare : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		sanityScript = (InsanityManager)GameObject.Find("First Person Controller").GetComponent(typeof(InsanityManager));
+		sanityScript = GameObject.Find("First Person Controller").GetComponent<InsanityManager>();
 		
 	}
 	

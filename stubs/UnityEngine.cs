@@ -113,8 +113,7 @@ namespace UnityEngine
 			if (activeSelf) (component as MonoBehaviour)?.Wake();
 			return component;
 		}
-		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
-		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+		public T GetComponent<T>() where T : Component => (T)components.Find(c => c is T);
 		public T GetComponentInChildren<T>() where T : Component => GetComponent<T>();
 		public static GameObject Find(string name) => PlayerLoop.objects.Find(o => o.activeSelf && o.name == name);
 	}
