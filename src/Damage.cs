@@ -7,7 +7,7 @@ public class Damage : MonoBehaviour
 	/// </summary>
 	public void OnTriggerStay(Collider Col) 
 	{
-		GUIManager GUI = GameObject.Find("AdvancedPlayer").GetComponent<GUIManager>();
-		GUI.AdjustCurrentHealth(-2);
+		GUIManager guiManager = GameObject.Find("AdvancedPlayer").GetComponent<GUIManager>();
+		guiManager.AdjustCurrentHealth(-2);
 	}
 }
